@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared base for the shield and bomb detail screens.
+/// </summary>
+public abstract class PowerUpDetailsMode : GameMode {
+}

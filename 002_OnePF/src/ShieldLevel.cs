@@ -1,0 +1,14 @@
+public struct ShieldLevel
+{
+	public ShieldLevel(int levelNumber, int strength, float duration = -1f) : this()
+    {
+        LevelNumber = levelNumber;
+        Strength = strength;
+        Duration = duration;
+    }
+
+    public int LevelNumber { get; private set; }
+    public int Strength { get; private set; }
+    public float Duration { get; private set; }
+    public const float NO_TIME_LIMIT = -1f;
+}
