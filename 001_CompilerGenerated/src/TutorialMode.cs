@@ -103,7 +103,7 @@ public class TutorialMode : GameMode {
 		}
 	}
 	
-	public override void Awake() {
+	protected override void Awake() {
 		base.Awake();
 		
 		swipeGesture = (SwipeGesture) Gestures.GetComponent("SwipeGesture");
@@ -146,7 +146,7 @@ public class TutorialMode : GameMode {
 		InitTutorialButton();
 	}
 	
-	public override void OnEnable() {
+	protected override void OnEnable() {
 		
 		Cameras.Activate("InGameCamera");
 		
@@ -175,7 +175,7 @@ public class TutorialMode : GameMode {
 		playerOrbit.enabled = true;
 	}
 	
-	public override void OnDisable() {
+	protected override void OnDisable() {
 		// Run the live step's end first so that swipe handlers are unsubscribed and power-up
 		// counts are restored before the scene is put back.
 		if(currentStep != null) {
@@ -283,7 +283,7 @@ public class TutorialMode : GameMode {
 		currentStep.start();
 	}
 	
-	public override void OnGUI() {
+	void OnGUI() {
 		if(currentStep != null) currentStep.gui();
 	}
 	

@@ -8,6 +8,8 @@ public interface IAbilityBase {
     string Description { get; }
 }
 
+public interface IAbilityNodeX : IAbilityBase { }
+
 /// <summary>
 /// Grades are ordered by Comparer; Upgrades and Downgrades list the nodes above and below the given
 /// one.

@@ -10,6 +10,8 @@ public interface IAppliedAbilityBase {
     bool IsAvailable();
 }
 
+public interface IAppliedAbilityNodeX : IAbilityNodeX, IAppliedAbilityBase { }
+
 /// <summary>
 /// An ability applied to a player, moving along UpgradePath from CurrentGrade.
 /// </summary>

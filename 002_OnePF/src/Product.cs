@@ -46,7 +46,7 @@ public abstract class Product : IProduct
         if (purchase.Sku == Sku)
         {
 			PurchaseCount++;
-            Use();
+            OnPurchaseSucceeded(purchase);
         }
     }
 

@@ -36,9 +36,11 @@ public class PurchaseEvents : MonoBehaviour
 	{
 		// Subscribe to IAP billing events when the scene starts
 		OpenIABEventManager.billingSupportedEvent += OnBillingSupported;
+		OpenIABEventManager.billingNotSupportedEvent += OnBillingNotSupported;
 
 		OpenIABEventManager.queryInventorySucceededEvent += OnQueryInventorySucceeded;
 		OpenIABEventManager.queryInventoryFailedEvent += OnQueryInventoryFailed;
+		OpenIABEventManager.purchaseSucceededEvent += OnPurchaseSucceeded;
 		OpenIABEventManager.purchaseFailedEvent += OnPurchaseFailed;
 		OpenIABEventManager.consumePurchaseFailedEvent += OnConsumePurchaseFailed;
 		OpenIABEventManager.restoreFailedEvent += OnRestoreFailed;
@@ -48,9 +50,11 @@ public class PurchaseEvents : MonoBehaviour
 	{
 		// Unsubscribe from events when the scene ends
 		OpenIABEventManager.billingSupportedEvent -= OnBillingSupported;
+		OpenIABEventManager.billingNotSupportedEvent -= OnBillingNotSupported;
 
 		OpenIABEventManager.queryInventorySucceededEvent -= OnQueryInventorySucceeded;
 		OpenIABEventManager.queryInventoryFailedEvent -= OnQueryInventoryFailed;
+		OpenIABEventManager.purchaseSucceededEvent -= OnPurchaseSucceeded;
 		OpenIABEventManager.purchaseFailedEvent -= OnPurchaseFailed;
 		OpenIABEventManager.consumePurchaseFailedEvent -= OnConsumePurchaseFailed;
 		OpenIABEventManager.restoreFailedEvent -= OnRestoreFailed;

@@ -3,6 +3,8 @@ using UnityEngine;
 
 namespace CompilerGenerated
 {
+    public delegate void StepCallback();
+
     [Serializable]
     sealed class CallableAdapter
     {

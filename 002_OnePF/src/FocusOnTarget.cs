@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FocusOnTarget : MonoBehaviour {
+	public GameObject Target;
+
+	void Update() {
+		transform.LookAt(Target.transform);
+	}
+}

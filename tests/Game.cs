@@ -1,0 +1,67 @@
+// Runs a test's body in a fresh load of the game, so that each run has its own statics (the store
+// products, trophies and pools bind the first scene of a load) and its own PlayerPrefs file, as one
+// run of the example program.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Game
+{
+	sealed class Load : AssemblyLoadContext
+	{
+		readonly string folder = Path.GetDirectoryName(typeof(Game).Assembly.Location);
+
+		public Load() : base(true) { }
+
+		protected override Assembly Load(AssemblyName name)
+		{
+			string path = Path.Combine(folder, name.Name + ".dll");
+			return name.Name == "Stubs" || name.Name == "Assembly-CSharp" || name.Name == "Example" || name.Name == "Tests"
+				? LoadFromAssemblyPath(path) : null;
+		}
+	}
+
+	// Calls the named static method of the type inside a fresh load.
+	public static void Isolated(Type type, string method, params object[] args)
+	{
+		Load load = new Load();
+		try {
+			Type inside = load.LoadFromAssemblyPath(typeof(Game).Assembly.Location).GetType(type.FullName);
+			inside.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+		} catch (TargetInvocationException e) {
+			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+		} finally {
+			load.Unload();
+		}
+	}
+
+	public static string NewPrefs()
+	{
+		return Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N") + ".prefs");
+	}
+
+	static StringWriter output;
+
+	// Starts the example program with its own PlayerPrefs file.
+	public static void Start(string prefs = null)
+	{
+		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs ?? NewPrefs());
+		output = new StringWriter();
+		Program.Start(output);
+	}
+
+	// Types the commands, one a line; returns what they printed. No script may throw.
+	public static string Do(string commands)
+	{
+		output.GetStringBuilder().Clear();
+		foreach (string line in commands.Split('\n')) Program.Execute(line);
+		Assert.Empty(Host.Errors);
+		return output.ToString();
+	}
+}
