@@ -164,7 +164,7 @@ public static class Scene
 		Text("BankedText");
 		Text("NotYetBankedText");
 		Text("DialogueText");
-		Text("CountdownTimerText");
+		Text("CountdownTimerText").enabled = true;
 		Text("NewGameText", "TAP THE PLANET TO PLAY");
 		Text("MiniHighScore");
 		Text("MiniHighScoreLabel", "HI-SCORE");
@@ -180,7 +180,8 @@ public static class Scene
 		foreach (string screen in new[] { "Shield", "Bomb" })
 			foreach (string entry in DETAILS_TEXTS) {
 				string[] parts = entry.Split(':');
-				Text(screen + parts[0], parts.Length > 1 ? parts[1] : parts[0] == "TitleText" ? screen.ToUpper() : "");
+				string text = parts.Length > 1 ? parts[1] : parts[0] == "TitleText" ? screen.ToUpper() : "";
+				Text(screen + parts[0], screen == "Bomb" && text == "HITS" ? "RANGE" : text);
 			}
 
 		// The game engine: the modes start disabled; GameModeManager.Start opens the splash screen.

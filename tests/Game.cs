@@ -13,11 +13,11 @@ using Xunit;
 
 public static class Game
 {
-	sealed class Load : AssemblyLoadContext
+	sealed class GameLoad : AssemblyLoadContext
 	{
 		readonly string folder = Path.GetDirectoryName(typeof(Game).Assembly.Location);
 
-		public Load() : base(true) { }
+		public GameLoad() : base(true) { }
 
 		protected override Assembly Load(AssemblyName name)
 		{
@@ -28,14 +28,16 @@ public static class Game
 	}
 
 	// Calls the named static method of the type inside a fresh load.
-	public static void Isolated(Type type, string method, params object[] args)
+	public static object Isolated(Type type, string method, params object[] args)
 	{
-		Load load = new Load();
+		GameLoad load = new GameLoad();
+		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", NewPrefs());
 		try {
 			Type inside = load.LoadFromAssemblyPath(typeof(Game).Assembly.Location).GetType(type.FullName);
-			inside.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+			return inside.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
 		} catch (TargetInvocationException e) {
 			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			throw;
 		} finally {
 			load.Unload();
 		}
@@ -48,10 +50,12 @@ public static class Game
 
 	static StringWriter output;
 
-	// Starts the example program with its own PlayerPrefs file.
+	// Starts the example program, with the given PlayerPrefs file or the run's own, and a fixed seed
+	// so that a run plays the same each time.
 	public static void Start(string prefs = null)
 	{
-		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs ?? NewPrefs());
+		if (prefs != null) Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
+		UnityEngine.Random.seed = 1;
 		output = new StringWriter();
 		Program.Start(output);
 	}

@@ -25,9 +25,10 @@ public class GoalCollision : MonoBehaviour
 
 	void OnTriggerEnter(Collider collider)
 	{
-		if (enabled && collider.CompareTag("PlayerBody"))
+		// An empty haul banks nothing, so it scores no goal.
+		int amount = (int) playerScore.Score.Value;
+		if (enabled && amount > 0 && collider.CompareTag("PlayerBody"))
 		{
-			int amount = (int) playerScore.Score.Value;
 			playerScore.Score.Bank(amount);
 			playerStatistics.Current.Goals.Add(amount);
 			planetaryGravity.MoveToRandomPoint();

@@ -205,7 +205,8 @@ namespace UnityEngine
 						now.Add((colliders[i], colliders[j]));
 
 			foreach ((Collider a, Collider b) in now) {
-				if (contacts.Contains((a, b)) || !Touching(a, b)) continue;
+				// Like Unity, every contact of the step is reported, unless a handler took a side away.
+				if (contacts.Contains((a, b)) || !Solid(a) || !Solid(b)) continue;
 				if (a.isTrigger || b.isTrigger) {
 					SendToObject(a.gameObject, "OnTriggerEnter", b);
 					SendToObject(b.gameObject, "OnTriggerEnter", a);
