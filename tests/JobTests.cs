@@ -35,14 +35,21 @@ public class JobTests
 	const string PLAY = MENU + "tap 512 300\n";
 	const string SHIELD_BUTTON = "tap 800 510", BOMB_BUTTON = "tap 940 510", EXIT_BUTTON = "tap 200 50";
 
-	// Four spheres hit the body and the run ends; the game-over screen opens after the camera move.
+	// Spheres hit the body until the run ends; the game-over screen opens after the camera move.
 	static string Die()
 	{
-		for (int i = 0; i < 4; i++) {
+		while (Get<InGameMode>("GameEngine").enabled) {
 			NewAsteroid();
 			Host.Frame();
 		}
 		return Game.Do("wait 1.1\nshow");
+	}
+
+	static void Bank()
+	{
+		Game.Do("wait 1");
+		Near(GameObject.Find("Goal"));
+		Host.Frame();
 	}
 
 	[Fact] public void Start_shows_the_splash_then_the_menu_and_welcomes_a_new_player() { Run(); }
@@ -158,5 +165,125 @@ public class JobTests
 		Assert.Contains("text CountdownTimerText (512.0, 489.6) \"20\"", Game.Do("wait 0.1\nshow"));
 		Assert.Contains("mode: InGameMode", Game.Do("wait 19\nshow"));
 		Assert.Contains("mode: GameOverMode", Game.Do("wait 1.2\nshow"));
+	}
+
+	[Fact] public void Power_ups_in_play_raise_the_shield_blast_spheres_claim_tokens_and_taps_pop_spheres() { Run(); }
+	static void Power_ups_in_play_raise_the_shield_blast_spheres_claim_tokens_and_taps_pop_spheres_()
+	{
+		Game.Start();
+		Game.Do(PLAY);
+		string shielded = Game.Do(SHIELD_BUTTON + "\nwait 0.1\nshow");
+		Assert.Contains("\"SHIELD 4\"", shielded);
+		Assert.Contains("text ShieldCountdownTimer (440.3, 270.7) \"9.9\"", shielded);
+		Assert.True(GameObject.Find("Orb1") && GameObject.Find("Radar"));
+		GameObject sphere = NewAsteroid(17);
+		Host.Frame();
+		Assert.False(sphere.activeSelf);
+		Assert.Equal(1, Current.AsteroidsKilledByShield);
+		Assert.Equal(10, Get<PlayerHealth>("Player").Health.Value);
+		Assert.Null(GameObject.Find("Orb1"));
+
+		GameObject near = NewAsteroid(20), far = NewAsteroid(180);
+		Assert.Contains("\"BOMB 4\"", Game.Do(BOMB_BUTTON + "\nshow"));
+		Assert.False(near.activeSelf);
+		Assert.True(far.activeSelf);
+		Assert.Equal(1, Current.AsteroidsKilledByBomb);
+		Assert.Equal(1, Current.BombsUsed);
+
+		PowerUpToken token = Get<PowerUpTokenGenerator>("GameEngine").Spawn(PowerUpTokenType.Bomb);
+		Near(token.gameObject);
+		Assert.Contains("\"+1 BOMB\"", Game.Do("wait 0.1\nshow"));
+		Assert.False(token.gameObject.activeSelf);
+		Assert.Equal(5, Get<PlayerBomb>("Player").RemainingActivations);
+		Assert.Equal(1, Current.PowerUpsClaimed);
+
+		Game.Do("touch Asteroid(Clone)\ntouch Asteroid(Clone)");
+		Assert.Equal(0.5f, far.transform.localScale.x);
+		Game.Do("touch Asteroid(Clone)");
+		Assert.False(far.activeSelf);
+		Assert.Equal(3, Current.AsteroidTaps);
+		Assert.Equal(1, Current.AsteroidsKilledByTap);
+	}
+
+	[Fact] public void A_run_ends_when_spheres_take_the_health_and_the_game_over_screen_shows_the_scores() { Run(); }
+	static void A_run_ends_when_spheres_take_the_health_and_the_game_over_screen_shows_the_scores_()
+	{
+		Game.Start();
+		Game.Do(PLAY);
+		Bank();
+		string score = "\"" + Current.Goals.Single() + "\"";
+		NewAsteroid();
+		Host.Frame();
+		Assert.Equal(7.5f, Get<PlayerHealth>("Player").Health.Value);
+		Assert.Contains("<SadExpression>", Game.Do("show"));
+		string over = Die();
+		Assert.Contains("mode: GameOverMode", over);
+		Assert.Contains("text TotalScore (512.0, 427.0) " + score, over);
+		Assert.Contains("text HighScore (512.0, 129.0) " + score, over);
+		Assert.Contains("\"NEW HIGH SCORE!\"", over);
+		Assert.Contains("dialog: Awesome!: Game On trophy won!", over);
+		Assert.Equal(1, PlayerPrefs.GetInt("Total_Attempts"));
+		Assert.Contains("mode: InGameMode", Game.Do("ok\ntap 512 300\nshow"));
+	}
+
+	[Fact] public void The_exit_button_leaves_a_run_or_the_tutorial_for_the_main_menu() { Run(); }
+	static void The_exit_button_leaves_a_run_or_the_tutorial_for_the_main_menu_()
+	{
+		Game.Start();
+		Assert.Contains("mode: NewGameMode", Game.Do(PLAY + EXIT_BUTTON + "\nwait 1.1\nshow"));
+		Assert.Contains("mode: TutorialMode", Game.Do("tap 90 200\nshow"));
+		Assert.Contains("mode: NewGameMode", Game.Do(EXIT_BUTTON + "\nwait 1.1\nshow"));
+	}
+
+	[Fact] public void The_leaderboard_needs_sign_in_then_reports_the_best_score_and_shows() { Run(); }
+	static void The_leaderboard_needs_sign_in_then_reports_the_best_score_and_shows_()
+	{
+		Game.Start();
+		Game.Do(PLAY);
+		Bank();
+		Die();
+		Assert.Contains("dialog: Could Not Show Leaderboard", Game.Do("ok\ntap 800 560\nshow"));
+		Social.AcceptsSignIn = true;
+		string shown = Game.Do("ok\ntap 800 560");
+		Assert.Contains("Social: reported score " + Current.Score + " to LEADERBOARD_ID_PLACEHOLDER", shown);
+		Assert.Contains("Social: leaderboard shown", shown);
+	}
+
+	[Fact] public void The_tutorial_goes_through_every_step_to_a_run() { Run(); }
+	static void The_tutorial_goes_through_every_step_to_a_run_()
+	{
+		Game.Start();
+		Game.Do(MENU + "tap 90 200");
+		GUIText dialogue = Get<GUIText>("DialogueText");
+		string told = "";
+		bool ready = false;
+		// Each step is answered as its line asks; a timed line is waited out.
+		for (int i = 0; i < 500 && !Get<InGameMode>("GameEngine").enabled; i++) {
+			string line = dialogue.text;
+			if (line.EndsWith("more...") || line.StartsWith("Swipe "))
+				Game.Do(told.Contains("swipe down") ? "swipe 500 100 500 400" : "swipe 500 400 500 100");
+			else if (line == "Try it!" || line.StartsWith("Slide "))
+				Game.Do(told.Contains("left") ? "swipe 600 300 300 300" : "swipe 300 300 600 300");
+			else if (line.StartsWith("Use the siren")) {
+				Game.Do("swipe 500 100 500 400");
+				Bank();
+			}
+			else if (line.StartsWith("Activate my Shield"))
+				Game.Do(SHIELD_BUTTON + "\nwait 10.5");
+			else if (line.StartsWith("or blast"))
+				Game.Do(BOMB_BUTTON);
+			else if (line.StartsWith("Ready when you are")) {
+				ready = true;
+				Assert.Contains("button [435,403 154x115] \"GO\"", Game.Do("show\ntap 512 460"));
+			} else {
+				told = line;
+				Game.Do("wait 0.5");
+			}
+		}
+		Assert.True(ready);
+		Assert.Contains("mode: InGameMode", Game.Do("show"));
+		Assert.Equal(1, PlayerPrefs.GetInt("TutorialComplete"));
+		Assert.Equal(5, Get<PlayerShield>("Player").RemainingActivations);
+		Assert.Equal(5, Get<PlayerBomb>("Player").RemainingActivations);
 	}
 }
