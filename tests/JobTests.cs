@@ -286,4 +286,149 @@ public class JobTests
 		Assert.Equal(5, Get<PlayerShield>("Player").RemainingActivations);
 		Assert.Equal(5, Get<PlayerBomb>("Player").RemainingActivations);
 	}
+
+	[Fact] public void The_trophies_screen_lists_20_trophies_with_won_markers_scrolls_and_exits_back() { Run(); }
+	static void The_trophies_screen_lists_20_trophies_with_won_markers_scrolls_and_exits_back_()
+	{
+		PlayerPrefs.SetInt("Trophy_Blitz", 1);
+		Game.Start();
+		string top = Game.Do(MENU + "tap 110 380\nwait 1.1\nshow");
+		Assert.Contains("mode: TrophiesMode", top);
+		Assert.Equal(20, Get<PlayerTrophies>("Player").Count);
+		foreach (string shown in new[] { "\"Battering Ram\"", "\"Pop 10+ spheres with your shield on a run\"", "\"+20k\"", "\"Blitz\"", "<TrophyWonIcon>" })
+			Assert.Contains(shown, top);
+		Assert.Single(top.Split("\n"), line => line.Contains("<TrophyWonIcon>") && !line.Contains(" 0x0]"));
+		string bottom = Game.Do("swipe 500 500 500 100\nshow");
+		Assert.Contains("\"Veteran\"", bottom);
+		Assert.DoesNotContain("\"Battering Ram\"", bottom);
+		Assert.Contains("mode: NewGameMode", Game.Do(EXIT_BUTTON + "\nwait 1.1\nshow"));
+	}
+
+	[Theory, InlineData("Shield", "1", "10", "1", "20"), InlineData("Bomb", "2", "n/a", "2.5", "n/a")]
+	public void Power_up_details_show_the_levels_and_sell_through_the_store(string screen, string hits, string seconds, string nextHits, string nextSeconds)
+	{
+		Run(string.Join(",", screen, hits, seconds, nextHits, nextSeconds));
+	}
+	static void Power_up_details_show_the_levels_and_sell_through_the_store_(string expected)
+	{
+		string[] e = expected.Split(',');
+		string screen = e[0];
+		Game.Start();
+		string details = Game.Do(MENU + (screen == "Shield" ? "tap 925 200" : "tap 910 380") + "\nwait 1.1\nshow");
+		Assert.Contains("mode: " + screen + "PowerUpDetailsMode", details);
+		string[] texts = { "CurrentLevelNumberText", "1", "CurrentLevelHitsCountText", e[1], "CurrentLevelSecondsCountText", e[2],
+			"NextLevelNumberText", "2", "NextLevelHitsCountText", e[3], "NextLevelSecondsCountText", e[4], "RemainingCount", "005" };
+		for (int i = 0; i < texts.Length; i += 2)
+			Assert.Matches("text " + screen + texts[i] + " \\(.*\\) \"" + texts[i + 1] + "\"", details);
+		Assert.Contains("button [397,173 230x230] \"UPGRADE\"", details);
+		Assert.Contains("dialog: Purchase Failed", Game.Do("tap 307 505\nshow"));
+
+		OpenIAB.TakesPayment = true;
+		string bought = Game.Do("ok\ntap 307 505\nwait 0.1\nshow");
+		Assert.Contains("dialog: Purchase Succeeded: mtv." + screen.ToLower() + "_pack.of5", bought);
+		Assert.Matches("text " + screen + "RemainingCount .* \"010\"", bought);
+		OpenIAB.queryInventory();
+		Assert.Contains("\"010\"", Game.Do("ok\nwait 0.1\nshow"));
+		Assert.Matches("text " + screen + "CurrentLevelNumberText .* \"2\"", Game.Do("tap 512 288\nwait 0.1\nshow"));
+	}
+
+	[Fact] public void The_no_ads_button_goes_to_the_store_and_goes_away_once_paid() { Run(); }
+	static void The_no_ads_button_goes_to_the_store_and_goes_away_once_paid_()
+	{
+		Game.Start();
+		Assert.Contains("dialog: Purchase Failed", Game.Do(MENU + "tap 200 50\nshow"));
+		Assert.Contains("<NoAdsButton>", Game.Do("ok\nshow"));
+		OpenIAB.TakesPayment = true;
+		Assert.DoesNotContain("<NoAdsButton>", Game.Do("tap 200 50\nshow"));
+	}
+
+	[Fact] public void The_store_at_start_consumes_and_grants_a_purchase_left_over() { Run(); }
+	static void The_store_at_start_consumes_and_grants_a_purchase_left_over_()
+	{
+		OpenIAB.TakesPayment = true;
+		OpenIAB.purchaseProduct("mtv.bomb_pack.of10", "");
+		Game.Start();
+		Assert.Equal(15, Get<PlayerBomb>("Player").RemainingActivations);
+		Assert.Equal("com.google.play", OpenIAB.SkuMap.Keys.Single());
+	}
+
+	[Fact] public void Every_10th_game_over_asks_whether_help_is_needed_unless_trophies_were_won() { Run(); }
+	static void Every_10th_game_over_asks_whether_help_is_needed_unless_trophies_were_won_()
+	{
+		PlayerPrefs.SetInt("Total_Attempts", 9);
+		PlayerPrefs.SetInt("Trophy_Game On", 1);
+		Game.Start();
+		Game.Do(PLAY);
+		string won = Die();
+		Assert.Contains("dialog: Awesome!: Chocolate Teapot trophy won!", won);
+		Assert.DoesNotContain("Need help?", Game.Do("ok\nshow"));
+		// The reminder rests until the main menu opens again: a run left by the exit button counts.
+		Get<PlayerStatistics>("Player").Total.Attempts = 18;
+		Game.Do("tap 512 300\n" + EXIT_BUTTON + "\nwait 1.1\ntap 512 300");
+		Assert.Contains("dialog: Need help?", Die());
+		Assert.DoesNotContain("dialog", Game.Do("ok\nshow"));
+	}
+
+	[Fact] public void Brag_on_facebook_needs_sign_in_then_shows_the_logo() { Run(); }
+	static void Brag_on_facebook_needs_sign_in_then_shows_the_logo_()
+	{
+		Game.Start();
+		Assert.Contains("\"BRAG ON FACEBOOK!\"", Game.Do(MENU + "tap 100 540\nshow"));
+		FB.AcceptsLogin = true;
+		string bragged = Game.Do("tap 100 540\nshow");
+		Assert.Contains("FB feed: I scored 0 points!", bragged);
+		Assert.Contains("<RenvitraLogoTexture>", bragged);
+		Assert.DoesNotContain("BRAG ON FACEBOOK!", bragged);
+		Assert.Equal(1, PlayerPrefs.GetInt("FacebookLogin"));
+	}
+
+	[Fact] public void Effects_pop_run_on_the_shield_turn_round_the_goal_and_play_at_banking() { Run(); }
+	static void Effects_pop_run_on_the_shield_turn_round_the_goal_and_play_at_banking_()
+	{
+		Game.Start();
+		Game.Do(PLAY + SHIELD_BUTTON + "\nwait 0.1");
+		GameObject ball = GameObject.Find("ElectricityBall(Clone)");
+		Assert.Equal("Orb1", ball.transform.parent.gameObject.name);
+		NewAsteroid(17);
+		Host.Frame();
+		GameObject pop = GameObject.Find("PopEffect(Clone)");
+		Assert.True(pop.particleSystem.isPlaying);
+		Game.Do("wait 1.6");
+		Assert.False(pop.activeSelf);
+
+		Transform sign = GameObject.Find("BankSign").transform;
+		Quaternion turned = sign.rotation;
+		Game.Do("wait 0.5");
+		Assert.NotEqual(turned.y, sign.rotation.y);
+		Near(GameObject.Find("Goal"));
+		Host.Frame();
+		Assert.True(GameObject.Find("BankedParticles").particleSystem.isPlaying);
+	}
+
+	[Fact] public void Statistics_trophies_power_ups_and_levels_survive_a_restart()
+	{
+		string prefs = Game.NewPrefs();
+		string before = (string)Run(prefs);
+		Assert.StartsWith("1,", before);
+		Assert.Equal(before, Game.Isolated(typeof(JobTests), "Progress", prefs));
+	}
+	static string Statistics_trophies_power_ups_and_levels_survive_a_restart_(string prefs)
+	{
+		Game.Start(prefs);
+		Game.Do(PLAY + SHIELD_BUTTON);
+		Bank();
+		Die();
+		Get<PlayerBomb>("Player").IncrementLevel();
+		Host.Quit();
+		return Progress(null);
+	}
+	static string Progress(string prefs)
+	{
+		if (prefs != null) Game.Start(prefs);
+		PlayerStatistics statistics = Get<PlayerStatistics>("Player");
+		PlayerPowerUps powerUps = Get<PlayerPowerUps>("Player");
+		return string.Join(",", statistics.Total.Attempts, statistics.Total.HighScore, statistics.Last.Score, statistics.Total.ShieldsUsed,
+			powerUps.Shield.RemainingActivations, powerUps.Bomb.RemainingActivations, powerUps.Shield.Level.LevelNumber, powerUps.Bomb.Level.LevelNumber,
+			string.Join("+", Get<PlayerTrophies>("Player").Cast<Trophy>().Where(t => t.HasWon()).Select(t => t.Name)));
+	}
 }
