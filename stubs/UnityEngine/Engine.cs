@@ -258,7 +258,7 @@ namespace UnityEngine
 
 		// Clones an object tree with its components' field values; references into the tree point at
 		// the clone's own objects, as Unity does.
-		internal static GameObject Instantiate(GameObject original, Vector3? position = null, Quaternion? rotation = null)
+		internal static GameObject Instantiate(GameObject original)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			asleep++;
@@ -269,8 +269,8 @@ namespace UnityEngine
 					if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 			} finally { asleep--; }
 			clone.name = original.name + "(Clone)";
-			clone.transform.localPosition = position ?? original.transform.position;
-			clone.transform.localRotation = rotation ?? original.transform.rotation;
+			clone.transform.localPosition = original.transform.position;
+			clone.transform.localRotation = original.transform.rotation;
 			if (clone.activeInHierarchy) ActivationChanged(clone, true);
 			return clone;
 		}

@@ -9,11 +9,7 @@ namespace UnityEngine
 {
 	public class Texture : Object { }
 
-	public sealed class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { }
-	}
+	public sealed class Texture2D : Texture { }
 
 	public sealed class Font : Object { }
 
@@ -63,8 +59,7 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Vector2 pixelOffset;
-		public int fontSize;
-		public Rect GetScreenRect() { return new Rect(pixelOffset.x, pixelOffset.y, text.Length * (fontSize > 0 ? fontSize : 14) * 0.6f, fontSize > 0 ? fontSize : 14); }
+		public Rect GetScreenRect() { return new Rect(pixelOffset.x, pixelOffset.y, text.Length * 8, 14); }
 	}
 
 	public sealed class GUITexture : GUIElement

@@ -36,8 +36,8 @@ namespace UnityEngine
 		public static void Tap(float x, float y)
 		{
 			Vector2 p = ScreenPoint(x, y);
-			Input.pending.Enqueue(new Touch { position = p, phase = TouchPhase.Began, tap = true, tapCount = 1 });
-			Input.pending.Enqueue(new Touch { position = p, phase = TouchPhase.Ended, tapCount = 1, deltaTime = Time.deltaTime });
+			Input.pending.Enqueue(new Touch { position = p, phase = TouchPhase.Began, tap = true });
+			Input.pending.Enqueue(new Touch { position = p, phase = TouchPhase.Ended, deltaTime = Time.deltaTime });
 			Play();
 		}
 

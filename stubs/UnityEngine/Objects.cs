@@ -19,12 +19,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Engine.Instantiate((GameObject)original); }
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			GameObject clone = Engine.Instantiate((GameObject)original, position, rotation);
-			return clone;
-		}
-
 		public override string ToString() { return name; }
 	}
 
@@ -72,7 +66,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
-		public T[] GetComponents<T>() where T : class { return components.OfType<T>().ToArray(); }
 
 		public T[] GetComponentsInChildren<T>() where T : class
 		{
@@ -104,8 +97,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public new string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public string tag { get { return gameObject.tag; } }
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
@@ -236,9 +228,7 @@ namespace UnityEngine
 
 	public sealed class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; internal double resumeAt; }
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -255,7 +245,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public sealed class Rigidbody : Component
