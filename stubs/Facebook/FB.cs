@@ -1,6 +1,5 @@
 // Stand-in for the Facebook sign-in service (not rebuilt): login is refused unless a test says otherwise.
 using System;
-using System.Collections.Generic;
 
 public static class FB
 {
@@ -8,8 +7,6 @@ public static class FB
 	public static bool AcceptsLogin;
 
 	public static bool IsLoggedIn { get; private set; }
-
-	public static readonly List<string> Posts = new List<string>();
 
 	public static void Login(string scope, Action<bool> callback)
 	{
@@ -20,7 +17,6 @@ public static class FB
 
 	public static void Feed(string caption)
 	{
-		Posts.Add(caption);
 		UnityEngine.Host.Out.WriteLine("FB feed: " + caption);
 	}
 }
