@@ -33,7 +33,7 @@ public static class Scene
 		T c = go.AddComponent<T>();
 		Behaviour b = c as Behaviour;
 		if (b != null) b.enabled = enabled;
-		toWire.Add((c, prefix));
+		if (c is MonoBehaviour) toWire.Add((c, prefix));
 		return c;
 	}
 
@@ -53,9 +53,9 @@ public static class Scene
 		return t;
 	}
 
-	static GUITexture Picture(string name)
+	static void Picture(string name)
 	{
-		return Add<GUITexture>(Make(name, objects["InGameGUI"].transform), false);
+		Add<GUITexture>(Make(name, objects["InGameGUI"].transform), false).texture = new Texture2D { name = name };
 	}
 
 	static GameObject Prefab(string name, string tag = "Untagged")
@@ -229,7 +229,7 @@ public static class Scene
 
 	static void Wire(Component component, string prefix)
 	{
-		for (Type t = component.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+		for (Type t = component.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public)) {
 				if (f.GetValue(component) != null && !f.FieldType.IsValueType) continue;
 				GameObject named;
