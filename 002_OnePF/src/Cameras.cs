@@ -14,10 +14,10 @@ public class Cameras : MonoBehaviour {
 	private CameraTransitionEndDelegate onTransitionEnd;
 
 	// Null until the first switch: the game opens in the bird's-eye view.
-	public string CurrentView { get; private set; }
+	private string currentView;
 
 	public bool IsInBirdsEyeViewMode {
-		get { return CurrentView != "InGameCamera" && CurrentView != "TrophiesCamera"; }
+		get { return currentView != "InGameCamera" && currentView != "TrophiesCamera"; }
 	}
 
 	public void Activate(string name) {
@@ -28,7 +28,7 @@ public class Cameras : MonoBehaviour {
 		if (OnCameraTransitionStart != null) {
 			OnCameraTransitionStart();
 		}
-		CurrentView = name;
+		currentView = name;
 		CancelInvoke("EndTransition");
 		onTransitionEnd = onEnd;
 		Invoke("EndTransition", TRANSITION_DURATION);
