@@ -16,7 +16,7 @@ namespace UnityEngine
 		static readonly List<Component> components = new List<Component>();
 		static readonly List<Invocation> invocations = new List<Invocation>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<Object> doomed = new List<Object>();
+		static readonly List<GameObject> doomed = new List<GameObject>();
 		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static int asleep;
@@ -73,10 +73,10 @@ namespace UnityEngine
 					foreach (Component c in go.components.ToList()) Wake(c);
 		}
 
-		internal static void Send(Behaviour b, string method, object arg = null)
+		internal static void Send(Behaviour b, string method)
 		{
 			MonoBehaviour mb = b as MonoBehaviour;
-			if (mb != null) Call(mb, method, arg);
+			if (mb != null) Call(mb, method);
 		}
 
 		static MethodInfo Find(Type type, string name)
@@ -173,7 +173,7 @@ namespace UnityEngine
 				Call(mb, "OnGUI");
 			}
 
-			foreach (Object o in doomed.ToList()) DestroyNow(o);
+			foreach (GameObject go in doomed.ToList()) DestroyNow(go);
 			doomed.Clear();
 		}
 
@@ -229,23 +229,13 @@ namespace UnityEngine
 				if (mb.enabled) Call(mb, "OnMouseDown");
 		}
 
-		internal static void Destroy(Object o) { if (o && !doomed.Contains(o)) doomed.Add(o); }
+		internal static void Destroy(GameObject go) { if (go && !doomed.Contains(go)) doomed.Add(go); }
 
-		static void DestroyNow(Object o)
+		static void DestroyNow(GameObject go)
 		{
-			GameObject go = o as GameObject;
-			if (go != null) {
-				if (go.activeInHierarchy) ActivationChanged(go, false);
-				go.transform.parent = null;
-				Kill(go);
-				return;
-			}
-			Component c = o as Component;
-			Behaviour b = c as Behaviour;
-			if (b != null && b.awoken && b.enabled && Live(b)) Send(b, "OnDisable");
-			c.gameObject.components.Remove(c);
-			components.Remove(c);
-			c.destroyed = true;
+			if (go.activeInHierarchy) ActivationChanged(go, false);
+			go.transform.parent = null;
+			Kill(go);
 		}
 
 		static void Kill(GameObject go)

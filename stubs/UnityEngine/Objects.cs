@@ -15,7 +15,7 @@ namespace UnityEngine
 		// Unity's truth test: false for null and for destroyed objects.
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 
-		public static void Destroy(Object o) { Engine.Destroy(o); }
+		public static void Destroy(Object o) { Engine.Destroy((GameObject)o); }
 
 		public static Object Instantiate(Object original) { return Engine.Instantiate((GameObject)original); }
 
