@@ -68,4 +68,20 @@ public static class Game
 		Assert.Empty(Host.Errors);
 		return output.ToString();
 	}
+
+	public static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
+
+	// Puts an object on the planet the given degrees ahead of the player, on its heading (a test's
+	// own shortcut for steering).
+	public static GameObject Near(GameObject go, float degrees)
+	{
+		go.transform.parent.rotation = GameObject.Find("Player").transform.parent.rotation * Quaternion.AngleAxis(degrees, Vector3.right);
+		go.GetComponent<PlanetaryGravity>().UpdateCrossProduct();
+		return go;
+	}
+
+	public static GameObject NewAsteroid(float degrees)
+	{
+		return Near(Get<AsteroidGenerator>("GameEngine").Generate().gameObject, degrees);
+	}
 }

@@ -13,23 +13,11 @@ public class JobTests
 		return Game.Isolated(typeof(JobTests), test + "_", arg == null ? new object[0] : new[] { arg });
 	}
 
-	static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
+	static T Get<T>(string name) where T : class { return Game.Get<T>(name); }
 	static AttemptStatistics Current { get { return Get<PlayerStatistics>("Player").Current; } }
 	static int Asteroids { get { return GameObject.FindGameObjectsWithTag("Asteroid").Length; } }
-
-	// Puts an object on the planet the given degrees ahead of the player, on its heading (a test's
-	// own shortcut for steering).
-	static GameObject Near(GameObject go, float degrees = 0)
-	{
-		go.transform.parent.rotation = GameObject.Find("Player").transform.parent.rotation * Quaternion.AngleAxis(degrees, Vector3.right);
-		go.GetComponent<PlanetaryGravity>().UpdateCrossProduct();
-		return go;
-	}
-
-	static GameObject NewAsteroid(float degrees = 0)
-	{
-		return Near(Get<AsteroidGenerator>("GameEngine").Generate().gameObject, degrees);
-	}
+	static GameObject Near(GameObject go, float degrees = 0) { return Game.Near(go, degrees); }
+	static GameObject NewAsteroid(float degrees = 0) { return Game.NewAsteroid(degrees); }
 
 	const string MENU = "wait 3\nok\n";
 	const string PLAY = MENU + "tap 512 300\n";

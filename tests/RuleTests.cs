@@ -8,15 +8,7 @@ public class RuleTests
 {
 	static void Run([CallerMemberName] string test = null) { Game.Isolated(typeof(RuleTests), test + "_"); }
 
-	static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
-
-	static GameObject NewAsteroid(float degrees)
-	{
-		GameObject go = Get<AsteroidGenerator>("GameEngine").Generate().gameObject;
-		go.transform.parent.rotation = GameObject.Find("Player").transform.parent.rotation * Quaternion.AngleAxis(degrees, Vector3.right);
-		go.GetComponent<PlanetaryGravity>().UpdateCrossProduct();
-		return go;
-	}
+	static T Get<T>(string name) where T : class { return Game.Get<T>(name); }
 
 	const string PLAY = "wait 3\nok\ntap 512 300\n", BOMB_BUTTON = "tap 940 510";
 
@@ -78,12 +70,12 @@ public class RuleTests
 		statistics.OnHighScore += score => high = score;
 		Game.Do(PLAY + "wait 1");
 		Assert.Equal(1, statistics.Current.AttemptId);
-		GameObject.Find("Goal").transform.parent.rotation = GameObject.Find("Player").transform.parent.rotation;
+		Game.Near(GameObject.Find("Goal"), 0);
 		Host.Frame();
 		int goal = statistics.Current.Goals.Single();
 		statistics.Current.ShieldsUsed = CottonWool.REQUIRED_SHIELDS_TO_USE;
 		while (Get<InGameMode>("GameEngine").enabled) {
-			NewAsteroid(0);
+			Game.NewAsteroid(0);
 			Host.Frame();
 		}
 		Game.Do("wait 1.1\nok");
@@ -111,7 +103,7 @@ public class RuleTests
 		PlayerBomb bomb = Get<PlayerBomb>("Player");
 		AttemptStatistics current = Get<PlayerStatistics>("Player").Current;
 		bomb.RemainingActivations = 0;
-		GameObject near = NewAsteroid(20), far = NewAsteroid(180);
+		GameObject near = Game.NewAsteroid(20), far = Game.NewAsteroid(180);
 		Assert.Contains("<SadExpression>", Game.Do(BOMB_BUTTON + "\nshow"));
 		Assert.True(near.activeSelf);
 		Assert.Equal(0, current.BombsUsed);
