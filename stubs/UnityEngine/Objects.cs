@@ -140,14 +140,12 @@ namespace UnityEngine
 
 	public class Transform : Component, IEnumerable
 	{
-		Vector3 localPositionValue;
-		Quaternion localRotationValue = Quaternion.identity;
+		public Vector3 localPosition { get; set; }
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 		Transform parentValue;
 		readonly List<Transform> children = new List<Transform>();
 
-		public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; } }
-		public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = value; } }
 
 		public Transform parent {
 			get { return parentValue; }
@@ -171,18 +169,17 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); } }
 
 		public Vector3 position {
-			get { return parentValue == null ? localPositionValue : parentValue.TransformPoint(localPositionValue); }
-			set { localPositionValue = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
+			get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
+			set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation {
-			get { return parentValue == null ? localRotationValue : parentValue.rotation * localRotationValue; }
-			set { localRotationValue = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
+			get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
+			set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
 		}
 
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
