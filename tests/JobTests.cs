@@ -223,18 +223,31 @@ public class JobTests
 		Assert.Contains("mode: NewGameMode", Game.Do(EXIT_BUTTON + "\nwait 1.1\nshow"));
 	}
 
-	[Fact] public void The_leaderboard_needs_sign_in_then_reports_the_best_score_and_shows() { Run(); }
-	static void The_leaderboard_needs_sign_in_then_reports_the_best_score_and_shows_()
+	[Fact] public void The_leaderboard_reports_the_best_score_and_shows_or_tells_when_sign_in_is_refused()
+	{
+		Run();
+		Game.Isolated(typeof(JobTests), "LeaderboardRefused");
+	}
+	static void The_leaderboard_reports_the_best_score_and_shows_or_tells_when_sign_in_is_refused_()
 	{
 		Game.Start();
 		Game.Do(PLAY);
 		Bank();
 		Die();
-		Assert.Contains("dialog: Could Not Show Leaderboard", Game.Do("ok\ntap 800 560\nshow"));
-		Social.AcceptsSignIn = true;
-		string shown = Game.Do("ok\ntap 800 560");
+		string shown = Game.Do("ok\ntap 800 560\nshow");
 		Assert.Contains("Social: reported score " + Current.Score + " to LEADERBOARD_ID_PLACEHOLDER", shown);
 		Assert.Contains("Social: leaderboard shown", shown);
+		Assert.DoesNotContain("dialog", shown);
+	}
+	static void LeaderboardRefused()
+	{
+		Social.AcceptsSignIn = false;
+		Game.Start();
+		Game.Do(PLAY);
+		Die();
+		string refused = Game.Do("ok\ntap 800 560\nshow");
+		Assert.Contains("dialog: Could Not Show Leaderboard", refused);
+		Assert.DoesNotContain("Social:", refused);
 	}
 
 	[Fact] public void The_tutorial_goes_through_every_step_to_a_run() { Run(); }
@@ -357,13 +370,11 @@ public class JobTests
 		Assert.DoesNotContain("dialog", Game.Do("ok\nshow"));
 	}
 
-	[Fact] public void Brag_on_facebook_needs_sign_in_then_shows_the_logo() { Run(); }
-	static void Brag_on_facebook_needs_sign_in_then_shows_the_logo_()
+	[Fact] public void Brag_on_facebook_logs_in_posts_and_shows_the_logo() { Run(); }
+	static void Brag_on_facebook_logs_in_posts_and_shows_the_logo_()
 	{
 		Game.Start();
-		Assert.Contains("\"BRAG ON FACEBOOK!\"", Game.Do(MENU + "tap 100 540\nshow"));
-		FB.AcceptsLogin = true;
-		string bragged = Game.Do("tap 100 540\nshow");
+		string bragged = Game.Do(MENU + "tap 100 540\nshow");
 		Assert.Contains("FB feed: I scored 0 points!", bragged);
 		Assert.Contains("<RenvitraLogoTexture>", bragged);
 		Assert.DoesNotContain("BRAG ON FACEBOOK!", bragged);

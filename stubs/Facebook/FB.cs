@@ -1,10 +1,11 @@
-// Stand-in for the Facebook sign-in service (not rebuilt): login is refused unless a test says otherwise.
+// Stand-in for the Facebook sign-in service (not rebuilt): login succeeds, unless a test's own call
+// turns AcceptsLogin off; a post is printed.
 using System;
 
 public static class FB
 {
-	// For tests only: makes the login succeed.
-	public static bool AcceptsLogin;
+	// For tests only: off makes the login refused.
+	public static bool AcceptsLogin = true;
 
 	public static bool IsLoggedIn { get; private set; }
 

@@ -105,11 +105,11 @@ namespace UnityEngine
 		}
 	}
 
-	// The sign-in service (not rebuilt): sign-in is refused unless a test's own call accepts it;
-	// scores and leaderboard requests are recorded and printed.
+	// The sign-in service (not rebuilt): sign-in succeeds, unless a test's own call turns
+	// AcceptsSignIn off; scores and leaderboard requests are recorded and printed.
 	public static class Social
 	{
-		public static bool AcceptsSignIn; // for tests only
+		public static bool AcceptsSignIn = true; // for tests only: off refuses sign-in
 		public static readonly List<string> Requests = new List<string>();
 
 		public static LocalUser localUser { get; } = new LocalUser();
