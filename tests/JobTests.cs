@@ -1,4 +1,5 @@
 // One test a job, each a run of the example program as a user types it, in a fresh load.
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using OnePF;
@@ -407,9 +408,15 @@ public class JobTests
 	[Fact] public void Statistics_trophies_power_ups_and_levels_survive_a_restart()
 	{
 		string prefs = Game.NewPrefs();
-		string before = (string)Run(prefs);
-		Assert.StartsWith("1,", before);
-		Assert.Equal(before, Game.Isolated(typeof(JobTests), "Progress", prefs));
+		CultureInfo device = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a device that writes a decimal comma
+		try {
+			string before = (string)Run(prefs);
+			Assert.StartsWith("1;", before);
+			Assert.Equal(before, Game.Isolated(typeof(JobTests), "Progress", prefs));
+		} finally {
+			CultureInfo.CurrentCulture = device;
+		}
 	}
 	static string Statistics_trophies_power_ups_and_levels_survive_a_restart_(string prefs)
 	{
@@ -426,7 +433,7 @@ public class JobTests
 		if (prefs != null) Game.Start(prefs);
 		PlayerStatistics statistics = Get<PlayerStatistics>("Player");
 		PlayerPowerUps powerUps = Get<PlayerPowerUps>("Player");
-		return string.Join(",", statistics.Total.Attempts, statistics.Total.HighScore, statistics.Last.Score, statistics.Total.ShieldsUsed,
+		return string.Join(";", statistics.Total.Attempts, string.Join("+", statistics.Total.Durations), statistics.Total.HighScore, statistics.Last.Score, statistics.Total.ShieldsUsed,
 			powerUps.Shield.RemainingActivations, powerUps.Bomb.RemainingActivations, powerUps.Shield.Level.LevelNumber, powerUps.Bomb.Level.LevelNumber,
 			string.Join("+", Get<PlayerTrophies>("Player").Cast<Trophy>().Where(t => t.HasWon()).Select(t => t.Name)));
 	}

@@ -10,7 +10,8 @@ using Xunit;
 
 public class LibraryTests
 {
-	// A 3-grade ability that starts ungraded (a null node ranks below every grade).
+	// A 3-grade ability that starts ungraded (a null node ranks below every grade); its comparer
+	// answers with the difference of ranks, as a comparer may.
 	class Dash : AppliedAbility<IAppliedAbilityNodeX>, IComparer<IAppliedAbilityNodeX>
 	{
 		public readonly Grade[] All;
@@ -22,7 +23,7 @@ public class LibraryTests
 		public override bool IsEquipped() { return true; }
 		public override bool IsAvailable() { return true; }
 		static int Rank(IAppliedAbilityNodeX n) { return n == null ? 0 : ((Grade)n).Rank; }
-		public int Compare(IAppliedAbilityNodeX a, IAppliedAbilityNodeX b) { return Math.Sign(Rank(a) - Rank(b)); }
+		public int Compare(IAppliedAbilityNodeX a, IAppliedAbilityNodeX b) { return Rank(a) - Rank(b); }
 	}
 
 	class Grade : AppliedAbilityNodeX

@@ -370,6 +370,7 @@ public class TutorialMode : GameMode {
 		
 		steps[stepIndex] = new TutorialStep(
 			() => {
+				endTime = -1.0F;
 				remainingActivationsOfShield = playerPowerUps.Shield.RemainingActivations;
 				remainingActivationsOfBomb = playerPowerUps.Bomb.RemainingActivations;
 				if(shield) {

@@ -16,13 +16,13 @@ public abstract class Ability<T> : IAbilityBase, IAbility<T> where T : IAbilityN
 	{
 		var comparer = Comparer;
 		// Upgrades are the grades the comparer ranks above the node, and downgrades are those
-		// ranked below. This needs Compare to return exactly -1 or 1.
-		return Grades.Where (x => comparer.Compare (node, x) == -1);
+		// ranked below.
+		return Grades.Where (x => comparer.Compare (node, x) < 0);
 	}
 
 	public IEnumerable<T> Downgrades (T node)
 	{
 		var comparer = Comparer;
-		return Grades.Where (x => comparer.Compare (node, x) == 1);
+		return Grades.Where (x => comparer.Compare (node, x) > 0);
 	}
 }

@@ -21,10 +21,6 @@ public class GameOverMode : MainMenuMode
 	{
 		base.Awake();
 		InitShowLeaderboardButton();
-	}
-	
-	private void Start () 
-	{
 		// Looked up by type name, so DamageSiren is null if the Siren object has no component of
 		// that name.
 		DamageSiren = Siren.GetComponent("DamageSiren") as MonoBehaviour;

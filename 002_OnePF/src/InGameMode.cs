@@ -35,6 +35,7 @@ public class InGameMode : GameMode {
 
 	public delegate void AwaitAdSetupToCompleteDelegate(Action callback);
 	public event AwaitAdSetupToCompleteDelegate OnAwaitAdSetupToComplete;
+	private int adSetupRequest;
 
 	protected override void Awake() {
 		base.Awake();
@@ -67,9 +68,10 @@ public class InGameMode : GameMode {
 		CancelInvoke(GENERATE_POWER_UP_TOKEN_FUNCTION_NAME);
 
 		// If an ad hook is attached, gameplay waits until it calls back; without one it starts at
-		// once.
+		// once. A callback left over from before a disable starts nothing.
 		if (OnAwaitAdSetupToComplete != null) {
-			OnAwaitAdSetupToComplete(AfterAdSetup);
+			int request = adSetupRequest;
+			OnAwaitAdSetupToComplete(() => { if (request == adSetupRequest) AfterAdSetup(); });
 		} else {
 			AfterAdSetup();
 		}
@@ -89,6 +91,7 @@ public class InGameMode : GameMode {
 	}
 
 	protected override void OnDisable() {
+		adSetupRequest++;
 		CancelInvoke(GENERATE_ASTEROID_FUNCTION_NAME);
 		CancelInvoke(GENERATE_POWER_UP_TOKEN_FUNCTION_NAME);
 		TryDisable(MonoBehaviours);

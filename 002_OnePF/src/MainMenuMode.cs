@@ -332,8 +332,8 @@ public class MainMenuMode : BirdsEyeViewMode
 	
 	protected bool CheckForFacebookIntegrationTap()
 	{
-		// While logged in the Facebook area is not tappable, even though the logo is drawn there.
-		return isFBLoggedIn ? false : HasTapped(facebookHitArea);
+		// Tappable only while the Facebook button shows; the logo drawn in its place is not.
+		return (isFBLoggedIn || !facebookIntegration.enabled) ? false : HasTapped(facebookHitArea);
 	}
 
 	protected virtual void OnGUI()

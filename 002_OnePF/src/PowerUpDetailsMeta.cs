@@ -264,7 +264,7 @@ public abstract class PowerUpDetailsMeta : MonoBehaviour {
     }
 
     protected virtual void OnEnable() {
-        // Unsubscribed again in OnDisabling, so the screen shuts itself off as soon as a camera
+        // Unsubscribed again on disable, so the screen shuts itself off as soon as a camera
         // transition begins.
         Cameras.OnCameraTransitionStart += OnDisabling;
 
@@ -329,6 +329,7 @@ public abstract class PowerUpDetailsMeta : MonoBehaviour {
         enabled = false;
     }
     protected virtual void OnDisable() {
+        Cameras.OnCameraTransitionStart -= OnDisabling;
         TitleText.enabled = Icon.enabled = GetMoreText.enabled = RemainingCountText.enabled = RemainingCount.enabled = 
             CurrentLevelText.enabled = CurrentLevelNumberText.enabled =
                 CurrentLevelHitsText.enabled = CurrentLevelHitsCountText.enabled =

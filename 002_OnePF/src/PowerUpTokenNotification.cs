@@ -20,14 +20,15 @@ public class PowerUpTokenNotification : MonoBehaviour {
     bool newNotification;
 
     /// <summary>
-    /// Setting the text restarts the notice: it turns the component on, which resets the expiry,
-    /// and marks the width for re-measuring.
+    /// Setting the text restarts the notice: it resets the expiry, turns the component on, and
+    /// marks the width for re-measuring.
     /// </summary>
     public string Text {
         get { return powerUpTokenNotification.text; }
         set {
             powerUpTokenNotification.text = value;
             newNotification = true;
+            OnEnable();
             enabled = true;
         }
     }

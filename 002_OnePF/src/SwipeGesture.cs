@@ -119,7 +119,7 @@ public class SwipeGesture : MonoBehaviour {
 				case TouchPhase.Ended:
 					// Ended fires only the vertical callback, speed being total distance over
 					// whole touch time.
-					InterpretSwipe(0, startTime, Time.time, null, OnVerticalSwipeEnded);
+					InterpretSwipe(Input.touchCount - 1, startTime, Time.time, null, OnVerticalSwipeEnded);
 				break;
 
 				case TouchPhase.Moved:

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
@@ -36,7 +37,7 @@ public class TotalStatistics : Statistics {
 		
 		string durationsString = string.Join(
 			",",
-			statistics.Durations.Select(x => x + string.Empty).ToArray()
+			statistics.Durations.Select(x => x.ToString(CultureInfo.InvariantCulture)).ToArray()
 			);
 		
 		PlayerPrefs.SetString(name+"_Durations", durationsString);
@@ -61,7 +62,7 @@ public class TotalStatistics : Statistics {
 		statistics.Durations = (durationsString == string.Empty) ? 
 			new List<float>() : durationsString
 				.Split(',')
-				.Select(x => float.Parse(x))
+				.Select(x => float.Parse(x, CultureInfo.InvariantCulture))
 				.ToList();
 		
 		return statistics;

@@ -278,6 +278,7 @@ public class TrophiesMeta : MonoBehaviour {
 	}
 
 	protected virtual void OnDisable() {
+		Cameras.OnCameraTransitionStart -= OnDisabling;
 		TitleText.enabled = false;
 		Icon.enabled = false;
 		ShieldIcon.enabled = false;
