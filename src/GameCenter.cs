@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 public class GameCenter : MonoBehaviour {
 	public GameObject Player;
@@ -24,9 +23,9 @@ public class GameCenter : MonoBehaviour {
 	/// On success the stored high score is reported right away, and later high scores are hooked
 	/// once only, even after repeated authentication.
 	/// </summary>
-	void ProcessAuthentication(Boolean success) {
+	void ProcessAuthentication(bool success) {
 		Authenticated = success;
-		if (success == true) {
+		if (success) {
 			ReportScore(PlayerStatistics.Total.HighScore);
 			if (!attachedHighScoreCallback) {
 				PlayerStatistics.OnHighScore += ReportScore;
@@ -38,8 +37,8 @@ public class GameCenter : MonoBehaviour {
 		}
 	}
 
-	void ReportScore(Int32 score) {
-		Social.ReportScore(score, LEADERBOARD_ID, delegate(Boolean success) {
+	void ReportScore(int score) {
+		Social.ReportScore(score, LEADERBOARD_ID, delegate(bool success) {
 			Debug.Log(success ? "Reported score successfully" : "Failed to report score");
 		});
 	}
@@ -53,18 +52,18 @@ public class GameCenter : MonoBehaviour {
 			Social.localUser.Authenticate(ShowLeaderboardAuthenticationCallback);
 		}
 		else {
-			_showLeaderboardAfterAuthenticated();
+			ShowLeaderboardAfterAuthenticated();
 		}
 	}
 
 	void ShowLeaderboardAuthenticationCallback (bool success) {
 		ProcessAuthentication(success);
 		if (Authenticated) {
-			_showLeaderboardAfterAuthenticated();
+			ShowLeaderboardAfterAuthenticated();
 		}
 	}
 	
-	void _showLeaderboardAfterAuthenticated() {
+	void ShowLeaderboardAfterAuthenticated() {
 		Social.Active.ShowLeaderboardUI();
 	}
 }
