@@ -21,16 +21,14 @@ public class BatteringRam : Trophy {
 	}
 
 	public BatteringRam() {
-		// Text is fixed and does not follow REWARDED_SHIELDS; change both together.
-		Reward.ShieldReward = "+10";
+		Reward.ShieldReward = "+" + REWARDED_SHIELDS;
 		// 20000 / 1000 gives "+20k"; integer division drops any remainder.
 		Reward.PointsReward = "+" + (REWARDED_POINTS / 1000) + "k";
 	}
 	
 	public override bool SatisfiesWinCondition (PlayerStatistics PlayerStatistics, PlayerPowerUps PlayerPowerUps) {
-		int? enemiesDestroyed = PlayerStatistics.Current.AsteroidsKilledByShield;
+		int enemiesDestroyed = PlayerStatistics.Current.AsteroidsKilledByShield;
 		
-		// A lifted comparison, false for null, though an int source is never null.
 		return enemiesDestroyed >= REQUIRED_ASTEROIDS_TO_KILL_WITH_SHIELD;
 	}
 	

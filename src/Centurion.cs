@@ -27,11 +27,9 @@ public class Centurion : Trophy {
 	public override bool SatisfiesWinCondition (PlayerStatistics PlayerStatistics, PlayerPowerUps PlayerPowerUps) {
 		bool condition = false;
 		
-		PlayerStatistics statistics = PlayerStatistics;
-		
 		// Career kills from bombs, shields and taps; AsteroidTaps is not counted. 60 + 25 + 15 =
 		// 100 qualifies.
-		int totalAsteroidKills = statistics.Total.AsteroidsKilledByBomb + statistics.Total.AsteroidsKilledByShield + statistics.Total.AsteroidsKilledByTap;
+		int totalAsteroidKills = PlayerStatistics.Total.AsteroidsKilledByBomb + PlayerStatistics.Total.AsteroidsKilledByShield + PlayerStatistics.Total.AsteroidsKilledByTap;
 		
 		if(totalAsteroidKills >= REQUIRED_ASTEROID_KILLS) {
 			condition = true;

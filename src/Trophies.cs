@@ -54,7 +54,7 @@ public class GameOn : Trophy {
     }
 
     public override string Description {
-        get { return string.Format("Complete your first run", new object[0]); }
+        get { return "Complete your first run"; }
     }
 }
 
@@ -191,7 +191,7 @@ public class MasterBlaster : Trophy {
 /// qualifies.
 /// </summary>
 public class Measly : Trophy {
-    public const int REQUIRED_SCORE_TO_BANK_FROM_SINGLE_GOAL = (1000);
+    public const int REQUIRED_SCORE_TO_BANK_FROM_SINGLE_GOAL = 1000;
     public const int REWARDED_SHIELDS = 2;
     public const int REWARDED_BOMBS = 2;
 
@@ -307,7 +307,7 @@ public class PointDexter : Trophy {
     }
     
     public override string Description {
-        get { return string.Format("Score {0}m+ career points", REWARDED_BOMBS); }
+        get { return string.Format("Score {0}m+ career points", REQUIRED_CAREER_POINTS_SCORE / 1000000); }
     }
 }
 
@@ -327,11 +327,11 @@ public class QuickFire : Trophy {
     public override bool SatisfiesWinCondition(PlayerStatistics PlayerStatistics, PlayerPowerUps PlayerPowerUps) {
         // Duration is divided by 1000, so the value is in seconds; for example 30000 over 6 goals
         // gives 5, which passes.
-        float totalMillisecondsRunning = PlayerStatistics.Current.Duration / 1000f;
+        float totalSecondsRunning = PlayerStatistics.Current.Duration / 1000f;
         int goalsThisRun = PlayerStatistics.Current.Goals.Count;
         // The goal-count check comes first, so the division runs only when there is at least one
         // goal.
-        return goalsThisRun >= REQUIRED_GOALS_COUNT && (totalMillisecondsRunning / goalsThisRun) <= REQUIRED_SECONDS_PER_GOAL;
+        return goalsThisRun >= REQUIRED_GOALS_COUNT && (totalSecondsRunning / goalsThisRun) <= REQUIRED_SECONDS_PER_GOAL;
     }
 
     public override void Award(PlayerStatistics PlayerStatistics, PlayerPowerUps PlayerPowerUps) {
@@ -486,7 +486,7 @@ public abstract class Trophy {
 
     public bool HasWon() {
         // A stored value above zero means won; the default of 0 means not won.
-        return PlayerPrefs.GetInt("Trophy_" + Name, 0) > 0 ? true : false;
+        return PlayerPrefs.GetInt("Trophy_" + Name, 0) > 0;
     }
 
     /// <summary>
