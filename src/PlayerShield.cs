@@ -27,10 +27,10 @@ public class PlayerShield : MonoBehaviour
 															new ShieldLevel(4,2,20.0f),
 															new ShieldLevel(5,3,10.0f),
 															new ShieldLevel(6,3,20.0f),
-															new ShieldLevel(7,3,-1.0f),
+															new ShieldLevel(7,3,ShieldLevel.NO_TIME_LIMIT),
 															new ShieldLevel(8,4,10.0f),
 															new ShieldLevel(9,4,20.0f),
-															new ShieldLevel(10,4,-1.0f)
+															new ShieldLevel(10,4,ShieldLevel.NO_TIME_LIMIT)
 	};
 
 	public delegate void LevelUpDelegate(ShieldLevel newLevel);

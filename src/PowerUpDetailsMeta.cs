@@ -43,7 +43,7 @@ public abstract class PowerUpDetailsMeta : MonoBehaviour {
     /// Holds one rect per pack button, indexed in the same order as the 5, 10, 25, 50 and 100
     /// buttons in OnGUI.
     /// </summary>
-    Rect[] packs = new Rect[5];
+    Rect[] packs = new Rect[NUMBER_OF_PACKS];
 
 
     public GUISkin UpgradeButtonGUISkin;
@@ -126,7 +126,7 @@ public abstract class PowerUpDetailsMeta : MonoBehaviour {
         if (IsMaxed()) {
             CenterCurrentLevel();
         } else {
-            float xOffset = actualScreenWidth * .1f;
+            float xOffset = tenthOfScreenWidth;
             float currentLevelY = actualScreenHeight * .675f;
             AlignGUI (
                 xOffset,
@@ -225,7 +225,7 @@ public abstract class PowerUpDetailsMeta : MonoBehaviour {
         // With a 1000 pixel width the gap is 300 / 6 = 50 and each button is 500 / 5 = 100, so the
         // buttons sit at x = 250, 400, 550, 700 and 850.
         float xPadding = halfScreenWidth/(NUMBER_OF_PACKS + 1);
-        float width = packGridWidth/(NUMBER_OF_PACKS * 1);
+        float width = packGridWidth/NUMBER_OF_PACKS;
         float height = width;
 
         float x = packSubmenuWidth;

@@ -1,6 +1,6 @@
 public struct ShieldLevel
 {
-	public ShieldLevel(int levelNumber, int strength, float duration = -1f) : this()
+	public ShieldLevel(int levelNumber, int strength, float duration = NO_TIME_LIMIT) : this()
     {
         LevelNumber = levelNumber;
         Strength = strength;

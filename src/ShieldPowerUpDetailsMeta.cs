@@ -64,8 +64,8 @@ public class ShieldPowerUpDetailsMeta : PowerUpDetailsMeta {
 
         CurrentLevelSecondsCountText.text = string.Concat(currentLevel.Duration, string.Empty);
         float currentLevelDuration = currentLevel.Duration;
-        // A duration of -1 marks a level without a time limit and shows as "n/a".
-        CurrentLevelSecondsCountText.text = currentLevelDuration == -1 ?
+        // A level without a time limit shows as "n/a".
+        CurrentLevelSecondsCountText.text = currentLevelDuration == ShieldLevel.NO_TIME_LIMIT ?
             "n/a" : string.Concat(currentLevelDuration, string.Empty);
 
 
@@ -79,7 +79,7 @@ public class ShieldPowerUpDetailsMeta : PowerUpDetailsMeta {
             NextLevelHitsCountText.text = string.Concat(nextLevel.Strength, string.Empty);
 
             float nextLevelDuration = nextLevel.Duration;
-            NextLevelSecondsCountText.text = nextLevelDuration == -1 ?
+            NextLevelSecondsCountText.text = nextLevelDuration == ShieldLevel.NO_TIME_LIMIT ?
                 "n/a" : string.Concat(nextLevelDuration, string.Empty);
         }
     }

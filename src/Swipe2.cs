@@ -57,7 +57,7 @@ public class Swipe2 : MonoBehaviour {
 
 
             // Raised by 1 per frame while held, up to 200.
-            if (Input.GetKey(KeyCode.UpArrow) && playerOrbit.Velocity < 200)
+            if (Input.GetKey(KeyCode.UpArrow) && playerOrbit.Velocity < SwipeVelocityAdjustment.MAX_VELOCITY)
             {
                 playerOrbit.Velocity++;
             }

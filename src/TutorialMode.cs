@@ -164,7 +164,7 @@ public class TutorialMode : GameMode {
 		sirenLineRenderer.enabled = false;
 		
 		playerScore.Score.Banked.Value = 0;
-		playerOrbit.Velocity = 5.0F;
+		playerOrbit.Velocity = SwipeVelocityAdjustment.MIN_VELOCITY;
 		
 		// Swipe and orbit components are enabled after base.OnEnable, so whatever the base sets
 		// there is overridden for the tutorial.
@@ -195,7 +195,7 @@ public class TutorialMode : GameMode {
 		sirenFocusOnTarget.enabled = false;
 		sirenLineRenderer.enabled = true;
 		
-		playerOrbit.Velocity = 5.0F;
+		playerOrbit.Velocity = SwipeVelocityAdjustment.MIN_VELOCITY;
 		
 		base.OnDisable();
 	}
@@ -387,10 +387,10 @@ public class TutorialMode : GameMode {
 			() => {
 				bool shieldHasCollisions = playerPowerUps.Shield.Shield.HasCollisionsLeft();
 				if(shield) {
-					// The 5-second cut-off is only set when the shield level's Duration is -1.
+					// The 5-second cut-off is only set when the shield level has no time limit.
 					// Otherwise the step waits until the shield has no collisions left.
 					if(endTime == -1 && shieldHasCollisions) {
-						if(playerPowerUps.Shield.Level.Duration == -1) {
+						if(playerPowerUps.Shield.Level.Duration == ShieldLevel.NO_TIME_LIMIT) {
 							endTime = Time.time + 5.0F;
 						}
 					}
