@@ -9,7 +9,7 @@ public class ElectricityBallOrbit : MonoBehaviour {
 
 	// Use this for initialization
 	public void Start () {
-		Shield shield = (Shield) transform.parent.gameObject.GetComponent("Shield");
+		Shield shield = transform.parent.gameObject.GetComponent<Shield>();
 		shieldRadar = shield.Radar;
 	}
 	

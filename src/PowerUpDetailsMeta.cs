@@ -115,7 +115,7 @@ public abstract class PowerUpDetailsMeta : MonoBehaviour {
         );
         // The label and the count share one anchor; their alignment settings keep them from
         // overlapping.
-        RemainingCountText.pixelOffset = new Vector2(RemainingCount.pixelOffset.x, RemainingCount.pixelOffset.y);
+        RemainingCountText.pixelOffset = RemainingCount.pixelOffset;
         
         
         float getMoreX = DeviceBasedSizing.ScaleX(40);
@@ -286,8 +286,6 @@ public abstract class PowerUpDetailsMeta : MonoBehaviour {
     }
 
     protected void CenterCurrentLevel() {
-        // Computed but not used in the positioning below.
-        float currentLevelTextAvgWidth = CurrentLevelText.GetScreenRect().width + CurrentLevelNumberText.GetScreenRect().width + (xDistanceBetweenLevelTitleAndLevelNumber/2f);
         float x = actualScreenWidth * .5f;
         float currentLevelY = actualScreenHeight * .675f;
 

@@ -62,7 +62,6 @@ public class ShieldPowerUpDetailsMeta : PowerUpDetailsMeta {
         CurrentLevelNumberText.text = string.Concat(currentLevel.LevelNumber, string.Empty);
         CurrentLevelHitsCountText.text = string.Concat(currentLevel.Strength, string.Empty);
 
-        CurrentLevelSecondsCountText.text = string.Concat(currentLevel.Duration, string.Empty);
         float currentLevelDuration = currentLevel.Duration;
         // A level without a time limit shows as "n/a".
         CurrentLevelSecondsCountText.text = currentLevelDuration == ShieldLevel.NO_TIME_LIMIT ?

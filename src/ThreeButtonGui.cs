@@ -39,7 +39,7 @@ public class ThreeButtonGui
         // Needs a scene object named "Player" with a PlayerStatistics component, or this
         // constructor throws when it dereferences the result.
         GameObject playerObj = GameObject.Find("Player");
-        playerStatistics = (PlayerStatistics)playerObj.GetComponent("PlayerStatistics");
+        playerStatistics = playerObj.GetComponent<PlayerStatistics>();
 
         primaryButtonWidth = 341;
         primaryButtonHeight = 145;

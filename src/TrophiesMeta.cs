@@ -67,7 +67,7 @@ public class TrophiesMeta : MonoBehaviour {
 		yGutter = DeviceBasedSizing.ScaleY(30.0f);
         PlayerTrophies = Player.GetComponent<PlayerTrophies>();
 
-		GameMode gameMode = GameEngine.GetComponent<TrophiesMode>() as GameMode;
+		GameMode gameMode = GameEngine.GetComponent<TrophiesMode>();
 		Cameras = GameEngine.GetComponent<Cameras>();
 
 		trophyCount = PlayerTrophies.Count;

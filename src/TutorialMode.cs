@@ -106,20 +106,20 @@ public class TutorialMode : GameMode {
 	protected override void Awake() {
 		base.Awake();
 		
-		swipeGesture = (SwipeGesture) Gestures.GetComponent("SwipeGesture");
-		playerPowerUps = (PlayerPowerUps) Player.GetComponent("PlayerPowerUps");
-		playerOrbit = (Orbit) Player.GetComponent("Orbit");
-		playerScore = (PlayerScore) Player.GetComponent("PlayerScore");
-		playerPlanetaryBeing = (PlanetaryBeing) Player.GetComponent("PlanetaryBeing");
-		swipe2 = (MonoBehaviour) Player.GetComponent("Swipe2");
-		swipeVelocityAdjustment = (MonoBehaviour) Player.GetComponent("SwipeVelocityAdjustment");
+		swipeGesture = Gestures.GetComponent<SwipeGesture>();
+		playerPowerUps = Player.GetComponent<PlayerPowerUps>();
+		playerOrbit = Player.GetComponent<Orbit>();
+		playerScore = Player.GetComponent<PlayerScore>();
+		playerPlanetaryBeing = Player.GetComponent<PlanetaryBeing>();
+		swipe2 = Player.GetComponent<Swipe2>();
+		swipeVelocityAdjustment = Player.GetComponent<SwipeVelocityAdjustment>();
 		
-		goalMeshRenderer = (MeshRenderer) Goal.GetComponent(typeof(MeshRenderer));
-		goalCollision = (MonoBehaviour) Goal.GetComponent("GoalCollision");
-		sirenFocusOnTarget = (MonoBehaviour) PlayerSiren.GetComponent("FocusOnTarget");
-		sirenLineRenderer = (LineRenderer) PlayerSiren.GetComponent(typeof(LineRenderer));
+		goalMeshRenderer = Goal.GetComponent<MeshRenderer>();
+		goalCollision = Goal.GetComponent<GoalCollision>();
+		sirenFocusOnTarget = PlayerSiren.GetComponent<FocusOnTarget>();
+		sirenLineRenderer = PlayerSiren.GetComponent<LineRenderer>();
 		
-		moonface = (MoonFace) InGameGUI.GetComponent("MoonFace");
+		moonface = InGameGUI.GetComponent<MoonFace>();
 
 		actualScreenWidth = Screen.width;
 		actualScreenHeight = Screen.height;
@@ -490,7 +490,7 @@ public class TutorialMode : GameMode {
 			},
 			() => {
 				if(GUI.Button(tutorialButtonTextureRect, buttonLabel, goButtonStyle)) {
-					((ICounter) playerScore.Score).Reset();
+					playerScore.Score.Reset();
 					PlayerPrefs.SetInt("TutorialComplete", 1);
 					PlayerPrefs.Save();
 					GameModeManager.NewGame();

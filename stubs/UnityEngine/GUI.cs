@@ -59,7 +59,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Vector2 pixelOffset;
-		public Rect GetScreenRect() { return new Rect(pixelOffset.x, pixelOffset.y, text.Length * 8, 14); }
 	}
 
 	public sealed class GUITexture : GUIElement
