@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// This script handles the setup, resets, and content delivery,
-/// for an intractable countdown timer.
+/// for an interactive countdown timer.
 /// </summary>
 public class GoalCountdownTimer : MonoBehaviour {
 	public GameObject GameEngine;
@@ -28,8 +28,8 @@ public class GoalCountdownTimer : MonoBehaviour {
 		CountdownTimerText.pixelOffset = new Vector2(xPos / 2, yPos * 0.85f);
 
         GameModeManager = GameEngine.GetComponent<GameModeManager>();
-        GameMode myGameMode = GameEngine.GetComponent("InGameMode") as GameMode;
-        myGameMode.OnModeDisable += () => 
+        GameMode inGameMode = GameEngine.GetComponent("InGameMode") as GameMode;
+        inGameMode.OnModeDisable += () => 
         { 
             this.enabled = false;
             // When the game mode ends, the timer is disarmed and its text cleared, so nothing is

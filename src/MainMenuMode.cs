@@ -143,9 +143,9 @@ public class MainMenuMode : BirdsEyeViewMode
 		
 		float labelX = this.actualScreenWidth * 0.025f;
 		float labelY = this.actualScreenHeight * 0.4f;
-			// The estimate is font size times letter count, e.g. 30 × 8 letters of "TUTORIAL" =
-			// 240 px.
-			float labelWidth = this.tutorialButtonStyle.fontSize * this.tutorialButtonContent.text.Length;
+		// The estimate is font size times letter count, e.g. 30 × 8 letters of "TUTORIAL" =
+		// 240 px.
+		float labelWidth = this.tutorialButtonStyle.fontSize * this.tutorialButtonContent.text.Length;
 		this.tutorialLabelRect = new Rect(labelX, 
 		                                  labelY, 
 		                                  labelWidth,

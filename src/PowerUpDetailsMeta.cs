@@ -221,10 +221,10 @@ public abstract class PowerUpDetailsMeta : MonoBehaviour {
     void InitPacks() {
         float packSubmenuWidth = actualScreenWidth * .2f;
         float packGridWidth = actualScreenWidth * .5f;
-        float halfScreenWidth = actualScreenWidth * .3f;
+        float paddingWidth = actualScreenWidth * .3f;
         // With a 1000 pixel width the gap is 300 / 6 = 50 and each button is 500 / 5 = 100, so the
         // buttons sit at x = 250, 400, 550, 700 and 850.
-        float xPadding = halfScreenWidth/(NUMBER_OF_PACKS + 1);
+        float xPadding = paddingWidth/(NUMBER_OF_PACKS + 1);
         float width = packGridWidth/NUMBER_OF_PACKS;
         float height = width;
 

@@ -5,7 +5,7 @@ public class PurchaseOpportunityReminder : MonoBehaviour, IPrompt
 	public Prompts Prompts;
 	public GameObject GameEngine;
 	public GameObject Player;
-	private bool supress;
+	private bool suppress;
 	private PlayerStatistics PlayerStatistics;
 	private const int FREQUENCY_OF_REMINDER = 10;
 
@@ -19,25 +19,25 @@ public class PurchaseOpportunityReminder : MonoBehaviour, IPrompt
 
 	public void Show()
 	{
-		DialogManager.Instance.ShowSubmitDialog("Need help?", "Don't forget you can purchase upgrades from the power up menus!", result => { supress = true; });
+		DialogManager.Instance.ShowSubmitDialog("Need help?", "Don't forget you can purchase upgrades from the power up menus!", result => { suppress = true; });
 	}
 
 	private void OnTrophiesWon(System.Collections.Generic.IEnumerable<Trophy> trophies)
 	{
-		supress = true;
+		suppress = true;
 	}
 
 	private void OnNewGame()
 	{
-		if (supress)
+		if (suppress)
 		{
-			supress = false;
+			suppress = false;
 		}
 	}
 
 	private void OnGameOver()
 	{
-		if (PlayerStatistics.Total.Attempts % FREQUENCY_OF_REMINDER == 0 && !supress)
+		if (PlayerStatistics.Total.Attempts % FREQUENCY_OF_REMINDER == 0 && !suppress)
 		{
 			Prompts.RequestShow(this);
 		}

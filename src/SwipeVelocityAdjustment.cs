@@ -71,9 +71,9 @@ public class SwipeVelocityAdjustment : MonoBehaviour {
 			float velocityChange = velocityChangeMap[swipeSpeed];
 			
 			// Negative magnitude raises velocity, positive lowers it.
-			bool isSwipeUp = magnitude < 0;
+			bool isSwipeDown = magnitude < 0;
 
-			if(isSwipeUp) {
+			if(isSwipeDown) {
 				SetClampedVelocity(playerOrbit.Velocity + velocityChange);
 			} else {
 				SetClampedVelocity(playerOrbit.Velocity - velocityChange);				
