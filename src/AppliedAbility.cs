@@ -84,9 +84,8 @@ public abstract class AppliedAbility<T> : Ability<T>, IAppliedAbilityBase, IAppl
 	        throw new System.Exception("Cannot apply upgrade as it is not yet available");
 	    }
 		
-	    T nextGrade = upgrade;
-	    CurrentGrade = nextGrade; 
-	    return nextGrade;
+	    CurrentGrade = upgrade;
+	    return upgrade;
 	}
 
 	/// <summary>

@@ -13,7 +13,7 @@ public class PurchaseEvents : MonoBehaviour
 	private static Action<bool> onUpdateStoreInventory;
 
 
-	// ALWAYS use the proper SKU for GooglePlay and PurchaseEvents Stores
+	// ALWAYS use the proper SKU for the GooglePlay store
 	public static string InAppPurchaseStoreName
 	{
 		get { return OpenIAB_Android.STORE_GOOGLE; }
